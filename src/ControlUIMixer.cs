@@ -1,0 +1,111 @@
+using UnityEngine;
+
+/// <summary>
+/// Mixer controls: the inherited drive pedals plus drum start and stop.
+/// </summary>
+public class ControlUIMixer : ControlsUI
+{
+    public TouchScreenVal ActivateMixer;
+    public TouchScreenVal StopMixer;
+
+    private bool _showControllers = true;
+
+    private void Update()
+    {
+        if (Input.touchCount > 0)
+        {
+            for (int i = 0; i < Input.touchCount; ++i)
+            {
+                var touch = Input.GetTouch(i);
+
+                // One chain per touch, so a touch triggers only the first matching button in this
+                // order. Drum touches leave the throttle untouched.
+                if (AccelerateButton.OnTouchPress(touch))
+                {
+                    MovementEvents.Accelerate(1f);
+                }
+                else if (BrakeButton.OnTouchPress(touch))
+                {
+                    MovementEvents.Accelerate(-1f);
+                }
+                else if (ActivateMixer.OnTouchPress(touch))
+                {
+                    MovementEvents.ActivateMixer();
+                }
+                else if (StopMixer.OnTouchPress(touch))
+                {
+                    MovementEvents.StopMixer();
+                }
+                else
+                {
+                    // A touch on no button cuts the throttle and pans the camera toward the
+                    // touched half. x > Screen.width / 2 pans right.
+                    MovementEvents.Accelerate(0f);
+                    float x = touch.position.x;
+                    if (x > Screen.width / 2)
+                        _freeCam.x = 1;
+                    else
+                        _freeCam.x = -1;
+                }
+            }
+        }
+        else
+        {
+            _freeCam.x = 0f;
+            MovementEvents.Accelerate(0f);
+        }
+
+        // Only sideways tilt is read. |x| > 1 is clamped to ±1 before TiltSensitivity scales it.
+        Vector3 dir = Vector3.zero;
+        dir.x = Input.acceleration.x;
+        if (dir.sqrMagnitude > 1)
+            dir.Normalize();
+        MovementEvents.Steer(dir.x * TiltSensitivity);
+
+    }
+
+    public virtual void OnGUI()
+    {
+        // Hides every control, inherited ones included, while paused or after a win or loss.
+        if (_showControllers)
+        {
+            base.OnGUI();
+            ActivateMixer.Draw();
+            StopMixer.Draw();
+        }
+    }
+
+    private void HideControllers()
+    {
+        _showControllers = false;
+    }
+
+    private void ShowControllers()
+    {
+        _showControllers = true;
+    }
+
+    private void LevelOver(MissionDTO dto)
+    {
+        _showControllers = false;
+    }
+
+    /// <summary>
+    /// Paired with OnDisable so handlers are never left attached to a disabled object.
+    /// </summary>
+    private void OnEnable()
+    {
+        GameEvents.OnPause += HideControllers;
+        GameEvents.OnResume += ShowControllers;
+        GameEvents.OnLevelCompleted += LevelOver;
+        GameEvents.OnLevelLost += HideControllers;
+    }
+
+    private void OnDisable()
+    {
+        GameEvents.OnPause -= HideControllers;
+        GameEvents.OnResume -= ShowControllers;
+        GameEvents.OnLevelCompleted -= LevelOver;
+        GameEvents.OnLevelLost -= HideControllers;
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class IosSerializeHack : MonoBehaviour
+{
+    private void Awake()
+    {
+    }
+}
