@@ -260,6 +260,7 @@ public class GameController : Singleton<GameController>
             }
         }
 
+        TimerLabel.StartTimer(TimeSpan.FromSeconds(_dto.TimeToDoTheTask), TimerEnded);
         // The machine is spawned after all scenery is in place, for the step found above.
         InstantiateNeededMachine();
     }
@@ -351,6 +352,7 @@ public class GameController : Singleton<GameController>
         else
         {
             this._dto.LevelWon = true;
+            TimerLabel.enabled = false;
             
             GameEvents.LevelCompleted(this._dto);
         }

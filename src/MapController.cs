@@ -14,6 +14,7 @@ public class MapController : MonoBehaviour {
 
     public MissionDTO[] FirstMissions;
     public GameObject ContractWonPanel;
+    public SendPushRequest PushRequest;
     private List<MissionDTO> _currentMissions;
     private bool isLoading;
 
@@ -249,6 +250,9 @@ public class MapController : MonoBehaviour {
 
     IEnumerator SendPush( MissionDTO _dto ) {
         yield return new WaitForEndOfFrame();
+        PushRequest.SendAfterMinutes = _dto.MinutesToCompletion;
+        PushRequest.enabled = false;
+        PushRequest.enabled = true;
     }
 
     /// <summary>

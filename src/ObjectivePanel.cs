@@ -49,7 +49,7 @@ public class ObjectivePanel : MonoBehaviour
             {
                 message = "Pour {0} kgs of sand into the pit";
             }
-            else if (item.TypeVehicle == MissionType.DRIVER)
+            else if (item.TypeVehicle == MissionType.STEAMROLLER)
             {
                 message = "Make {0} roads";
             }

@@ -6,6 +6,7 @@ using System.Text;
 
 public class SendPushRequest : MonoBehaviour
 {
+    public string Url = "https://gamethrive.com/api/v1/notifications";
     public string AppId;
     public string TemplateId;
     public int SendAfterHours;
@@ -23,7 +24,7 @@ public class SendPushRequest : MonoBehaviour
         
         string gamethrive_ID = PlayerPrefs.GetString("PlayerID");
         
-        HttpWebRequest request = WebRequest.Create("https://gamethrive.com/api/v1/notifications") as HttpWebRequest;
+        HttpWebRequest request = WebRequest.Create(Url) as HttpWebRequest;
         request.KeepAlive = true;
         request.Method = "POST";
         request.ContentType = "application/json";

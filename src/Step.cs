@@ -1,9 +1,4 @@
 using System;
-using CnControls;
-using EnemyNamespace;
-using InputNamespace;
-using SaveData;
-using SoundParameters;
 
 [Serializable]
 public class Step

@@ -1,0 +1,7 @@
+public enum ConstructionMaterialType
+{
+    BOX,
+    SAND,
+    DIRT,
+    ROAD
+}

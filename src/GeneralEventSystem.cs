@@ -1,0 +1,53 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+public class GeneralEventSystem : Bigfoot.Singleton<GeneralEventSystem>
+{
+    public static Action<string> OnLevelStartLoadingEvent;
+
+    public static void LevelStartLoading(string levelName)
+    {
+        if (OnLevelStartLoadingEvent != null)
+        {
+            OnLevelStartLoadingEvent(levelName);
+        }
+    }
+
+    public static Action<ISceneDTO> OnLevelFinishedLoadingWithConfigEvent;
+
+    public static void LevelFinishedLoadingWithConfig(ISceneDTO dto)
+    {
+        if (OnLevelFinishedLoadingWithConfigEvent != null)
+        {
+            OnLevelFinishedLoadingWithConfigEvent(dto);
+        }
+    }
+
+    public override void Awake()
+    {
+        base.Awake();
+        DontDestroyOnLoad(gameObject);
+    }
+
+    public void LoadLevel(string levelName)
+    {
+        LevelStartLoading(levelName);
+        Application.LoadLevel(levelName);
+    }
+
+    public void LoadLevelWithConfig(string levelName, ISceneDTO dto)
+    {
+        LevelStartLoading(levelName);
+        StartCoroutine(LoadWithConfig(levelName, dto));
+    }
+
+    private IEnumerator LoadWithConfig(string levelName, ISceneDTO dto)
+    {
+        Application.LoadLevel(levelName);
+        // The scene swaps at the end of the frame; the new one runs Start before this resumes.
+        yield return new WaitForEndOfFrame();
+        yield return null;
+        LevelFinishedLoadingWithConfig(dto);
+    }
+}

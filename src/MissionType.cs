@@ -1,0 +1,8 @@
+public enum MissionType
+{
+    LOADER,
+    MIXER,
+    STEAMROLLER,
+    EXCAVATOR,
+    CRANE
+}
