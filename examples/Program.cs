@@ -24,7 +24,14 @@ public static class Program
                 if (line.Trim().Length > 0)
                 {
                     Console.WriteLine("> " + line.Trim());
-                    Commands.Run(line);
+                    try
+                    {
+                        Commands.Run(line);
+                    }
+                    catch (Exception e) when (e is InvalidOperationException || e is ArgumentException || e is FormatException || e is IndexOutOfRangeException || e is NullReferenceException)
+                    {
+                        Console.WriteLine("Cannot do that: " + e.Message);
+                    }
                 }
             }
         }
@@ -42,7 +49,12 @@ public static class Commands
         switch (a[0])
         {
             case "tap":
-                Find(a[1]).SendMessage("OnClick");
+                GameObject target = Find(a[1]);
+                // A switched-off collider takes no clicks.
+                if (target.GetComponent<Collider>() == null || target.GetComponent<Collider>().enabled)
+                {
+                    target.SendMessage("OnClick");
+                }
                 break;
             case "hold":
                 Hold(a.Length > 3 ? new Vector2(F(a[1]), F(a[2])) : Center(a[1]), F(a[a.Length - 1]));
@@ -77,7 +89,7 @@ public static class Commands
                 Engine.Run(F(a[1]));
                 return;
             case "show":
-                Console.Write(a.Length > 1 ? Describe(Find(a[1])) : Screen());
+                Console.Write(a.Length > 1 ? Describe(Find(string.Join(" ", a.Skip(1)))) : Screen());
                 return;
             default:
                 Console.WriteLine("Unknown command: " + a[0]);
@@ -91,7 +103,8 @@ public static class Commands
     {
         string[] parts = name.Split('#');
         int index = parts.Length > 1 ? int.Parse(parts[1]) - 1 : 0;
-        return Engine.Objects.Where(g => g.activeInHierarchy && (g.name == parts[0] || Engine.PathOf(g).EndsWith("/" + parts[0]))).ElementAt(index);
+        return Engine.Objects.Where(g => g.activeInHierarchy && (g.name == parts[0] || Engine.PathOf(g).EndsWith("/" + parts[0]))).ElementAtOrDefault(index)
+            ?? throw new ArgumentException("no active object named " + name);
     }
 
     // A finger held on a point for some seconds: it lands, stays, and lifts on the last frame.
@@ -136,14 +149,17 @@ public static class Commands
     static string Screen()
     {
         var inventory = UnityEngine.Object.FindObjectOfType<InventoryController>();
-        string text = string.Format("Scene {0}, {1:F1} s{2}\n", Engine.SceneName, Time.time,
-            inventory == null ? "" : ", coins " + inventory.Coins + ", cash " + inventory.Cash);
+        var audio = UnityEngine.Object.FindObjectOfType<AudioManagerController>();
+        float music = 0, sound = 0;
+        string text = string.Format("Scene {0}, {1:F1} s{2}{3}\n", Engine.SceneName, Time.time,
+            inventory == null ? "" : ", coins " + inventory.Coins + ", cash " + inventory.Cash,
+            audio != null && audio.MasterMixer.GetFloat("MusicVol", out music) && audio.MasterMixer.GetFloat("SFXVol", out sound) ? ", music " + music + " dB, sound " + sound + " dB" : "");
         foreach (GameObject go in Engine.Objects.Where(g => g.activeInHierarchy))
         {
             string path = Engine.PathOf(go);
             foreach (Component c in go.GetComponents<Component>())
             {
-                if (c is UILabel && ((UILabel)c).text != "" && !(go.GetComponent<TweenAlpha>() != null && go.GetComponent<TweenAlpha>().value == 0))
+                if (c is UILabel && ((UILabel)c).text != "" && !Hidden(go))
                 {
                     text += string.Format("  {0}: \"{1}\"\n", path, ((UILabel)c).text);
                 }
@@ -158,6 +174,15 @@ public static class Commands
                         string.Join(", ", dto.Steps.Select(s => s.TypeVehicle + " " + s.Amount + (s.IsCompleted ? " done" : ""))),
                         dto.CoinReward, dto.CashReward, dto.Xp, dto.LevelWon ? ", won, paying in " + ((MissionButton)c).Timer.Label.text : "");
                 }
+                else if (c is InGameObjective && ((InGameObjective)c).Icon.sprite2D != null)
+                {
+                    text += string.Format("  {0} [objective icon {1}]\n", path, ((InGameObjective)c).Icon.sprite2D.name);
+                }
+                else if (c is StepUI)
+                {
+                    StepUI step = (StepUI)c;
+                    text += string.Format("  {0} [step {1}: \"{2}\", {3}]\n", path, step.VehicleImage.sprite2D.name, step.Description, step.CompletedImage.sprite2D.name);
+                }
                 else if (c is TweenAlpha && ((TweenAlpha)c).value > 0 && ((TweenAlpha)c).value < 1 || c is CarUserControl)
                 {
                     text += Describe(go);
@@ -171,6 +196,14 @@ public static class Commands
         return text;
     }
 
+    // A label faded out, or tweened back to where it hides, is not on screen.
+    static bool Hidden(GameObject go)
+    {
+        TweenAlpha fade = go.GetComponent<TweenAlpha>();
+        TweenPosition move = go.GetComponent<TweenPosition>();
+        return fade != null && fade.value == 0 || move != null && move.value == move.from;
+    }
+
     // One object: where it is and the public state of its parts.
     static string Describe(GameObject go)
     {
@@ -180,6 +213,10 @@ public static class Commands
         {
             text += "    " + c.GetType().Name + ":" + string.Concat(c.GetType().GetFields().Where(f => f.DeclaringType.Namespace == null && (!f.FieldType.IsClass || f.FieldType == typeof(string)))
                 .Select(f => " " + f.Name + "=" + f.GetValue(c))) + "\n";
+        }
+        if (go.GetComponent<ImageEffectBase>() != null && Graphics.LastMaterial != null)
+        {
+            text += string.Format("    drawn through {0}: {1}; {2} blits so far\n", Graphics.LastMaterial.shader, string.Join(", ", Graphics.LastMaterial.Properties.Select(p => p.Key + "=" + p.Value)), Graphics.Blits);
         }
         return text;
     }

@@ -47,7 +47,7 @@ public static class Scenes
         Add<AMToogleMusic>(Obj("MusicToggle", root));
         Add<AMToogleSound>(Obj("SoundToggle", root));
         var loading = Add<LoadingScreen>(Obj("Loading", root));
-        loading.Image = Inactive(Obj("LoadingImage", loading.transform));
+        loading.Image = Inactive(Label("LoadingImage", loading.transform, "Loading...").gameObject);
         var title = Label("Title", root, "Contracts").gameObject;
 
         var map = Add<MapController>(Obj("Map", root));
@@ -67,6 +67,11 @@ public static class Scenes
             Contract("Level1", 15, 5, 2500, 800, Job(MissionType.EXCAVATOR, 200)),
             Contract("Level2", 20, 8, 3000, 900, Job(MissionType.CRANE, 2))
         };
+        // Each starter gets its own number, as the map finds a won contract by it.
+        for (int i = 0; i < map.FirstMissions.Length; i++)
+        {
+            map.FirstMissions[i].LevelNumber = i;
+        }
         var push = Add<SendPushRequest>(Obj("Push", root));
         push.enabled = false;
         push.AppId = "construction-game";
@@ -154,7 +159,7 @@ public static class Scenes
         game.NGUI_Cam = Inactive(Obj("UICamera"));
         Add<Camera>(game.NGUI_Cam);
         game.GrassGrid = Slots("Grass", 12, i => new Vector3(-30 + 10 * (i % 4), 0, 10 + 10 * (i / 4)));
-        game.Streets = Slots("Streets", 8, i => new Vector3(-35 + 10 * i, 0, -20));
+        game.Streets = Slots("Streets", 24, i => new Vector3(-115 + 10 * i, 0, -20));
         game.MoreBoxesAreas = Slots("BoxSlots", 2, i => new Vector3(-40 + 80 * i, 0, 0));
         game.CraneBoxesAreas = withCrane ? Slots("CraneSlots", 3, i => new Vector3(-20 + 20 * i, 0, 50)) : null;
         game.Loader = LoaderPrefab();
@@ -197,7 +202,7 @@ public static class Scenes
         Button("PauseToMenu", pause.Container.transform, pause, "GoToMenu");
         var stepDone = Add<StepCompelted>(Obj("StepCompleted", hud));
         stepDone.ShowTween = Add<TweenPosition>(Label("Banner", stepDone.transform, "Step completed!").gameObject);
-        stepDone.ShowTween.from = new Vector3(0, 500, 0);
+        stepDone.ShowTween.from = stepDone.ShowTween.value = new Vector3(0, 500, 0);
         stepDone.ShowTween.duration = 0.5f;
         stepDone.ShowTween.enabled = false;
         stepDone.ShowTime = 2;
@@ -214,7 +219,7 @@ public static class Scenes
         Button("PlayAgain", game.LostPanel.transform, game, "PlayAgain");
         Button("LostToMenu", game.LostPanel.transform, game, "BackToMenu");
         var loading = Add<LoadingScreen>(Obj("Loading", hud));
-        loading.Image = Inactive(Obj("LoadingImage", loading.transform));
+        loading.Image = Inactive(Label("LoadingImage", loading.transform, "Loading...").gameObject);
         var keys = Add<KeyBinder>(Obj("Keys"));
         keys.Key = KeyCode.Escape;
         keys.Targets.Add(new EventDelegate(pauseButton, "OnClick"));
@@ -227,9 +232,7 @@ public static class Scenes
         control.Lift = Obj("Lift", loader.transform);
         control.MoveSpeedY = 0.05f;
         control.MoveSpeedZ = 0.002f;
-        var ui = Pedals(Add<ControlUILoader>(loader));
-        ui.LiftUp = Control("lift-up", 40, 400);
-        ui.LiftDown = Control("lift-down", 40, 560);
+        Controls<ControlUILoader>(loader);
         return Prefab(loader);
     }
 
@@ -242,7 +245,7 @@ public static class Scenes
         control.RollingThing.tag = "ROAD";
         Add<BoxCollider>(control.RollingThing);
         control.TurningSpeed = 10;
-        var ui = Pedals(Add<ControlUILoader>(roller));
+        var ui = Controls<ControlUILoader>(roller);
         ui.LiftUp = new TouchScreenVal();
         ui.LiftDown = new TouchScreenVal();
         return Prefab(roller);
@@ -257,9 +260,7 @@ public static class Scenes
         sand.tag = "SAND";
         control.FallingCement = Add<ParticleSystem>(sand);
         control.TurningSpeed = 5;
-        var ui = Pedals(Add<ControlUIMixer>(mixer));
-        ui.ActivateMixer = Control("pour-start", 40, 400);
-        ui.StopMixer = Control("pour-stop", 40, 560);
+        Controls<ControlUIMixer>(mixer);
         return Prefab(mixer);
     }
 
@@ -277,22 +278,12 @@ public static class Scenes
         Add<BoxCollider>(control.Shovel);
         var shovel = Add<Shovel>(control.Shovel);
         shovel.AcceptedTypes = new[] { ConstructionMaterialType.DIRT };
-        shovel.DirtTaken = Add<CraneArm>(Inactive(Obj("Load", control.Shovel.transform)));
+        shovel.DirtTaken = Add<CraneArm>(Obj("Load", control.Shovel.transform));
         shovel.DirtTaken.EndPosition = new Vector3(0, 0.5f, 0);
         var dirt = Obj("Dirt", control.Shovel.transform);
         dirt.tag = "DIRT";
         shovel.FallingDirt = Add<ParticleSystem>(dirt);
-        var ui = Pedals(Add<ControlUIExcavator>(excavator));
-        ui.LockToGround = Control("lock", 40, 560);
-        ui.UnlockFromGround = Control("unlock", 40, 560);
-        ui.RotateLeft = Control("rotate-left", 200, 400);
-        ui.RotateRight = Control("rotate-right", 360, 400);
-        ui.Expand = Control("expand", 200, 560);
-        ui.Contract = Control("contract", 360, 560);
-        ui.LeanForward = Control("lean-forward", 800, 400);
-        ui.LeanBackwards = Control("lean-back", 800, 560);
-        ui.ShovelUp = Control("shovel-up", 960, 400);
-        ui.ShovelDown = Control("shovel-down", 960, 560);
+        Controls<ControlUIExcavator>(excavator);
         return Prefab(excavator);
     }
 
@@ -312,15 +303,7 @@ public static class Scenes
         Add<CraneHook>(hook).AcceptedType = ConstructionMaterialType.BOX;
         Add<Rigidbody>(hook);
         Add<BoxCollider>(hook);
-        var ui = Pedals(Add<ControlUICrane>(crane));
-        ui.LockToGround = Control("lock", 40, 560);
-        ui.UnlockFromGround = Control("unlock", 40, 560);
-        ui.RotateLeft = Control("rotate-left", 200, 400);
-        ui.RotateRight = Control("rotate-right", 360, 400);
-        ui.Expand = Control("expand", 200, 560);
-        ui.Contract = Control("contract", 360, 560);
-        ui.Lift = Control("lean-forward", 800, 400);
-        ui.Drop = Control("lean-back", 800, 560);
+        Controls<ControlUICrane>(crane);
         return Prefab(crane);
     }
 
@@ -333,17 +316,33 @@ public static class Scenes
         return machine;
     }
 
-    static T Pedals<T>(T ui) where T : ControlsUI
+    // Where each on-screen control sits: the top left of a 120 pixel square, by the controls' field names.
+    static readonly Dictionary<string, Vector2> Layout = new Dictionary<string, Vector2>
     {
-        ui.AccelerateButton = Control("accelerate", 1120, 560);
-        ui.BrakeButton = Control("brake", 960, 560);
-        return ui;
-    }
+        { "AccelerateButton", new Vector2(1120, 560) }, { "BrakeButton", new Vector2(960, 560) },
+        { "LiftUp", new Vector2(40, 400) }, { "LiftDown", new Vector2(40, 560) },
+        { "ActivateMixer", new Vector2(40, 400) }, { "StopMixer", new Vector2(40, 560) },
+        { "LockToGround", new Vector2(40, 560) }, { "UnlockFromGround", new Vector2(40, 560) },
+        { "RotateLeft", new Vector2(200, 400) }, { "RotateRight", new Vector2(360, 400) },
+        { "Expand", new Vector2(200, 560) }, { "Contract", new Vector2(360, 560) },
+        { "LeanForward", new Vector2(800, 400) }, { "LeanBackwards", new Vector2(800, 560) },
+        { "Lift", new Vector2(800, 400) }, { "Drop", new Vector2(800, 560) },
+        { "ShovelUp", new Vector2(960, 400) }, { "ShovelDown", new Vector2(960, 560) }
+    };
 
-    // An on-screen control: a 120 pixel square at (x, y) from the top left.
-    static TouchScreenVal Control(string name, float x, float y)
+    // The machine's on-screen controls, each named after its field and placed by Layout.
+    static T Controls<T>(GameObject machine) where T : ControlsUI
     {
-        return new TouchScreenVal { Area = new Rect(x, y, 120, 120), Texture = new Texture2D { name = name } };
+        var ui = Add<T>(machine);
+        foreach (var field in typeof(T).GetFields())
+        {
+            if (field.FieldType == typeof(TouchScreenVal))
+            {
+                var corner = Layout[field.Name];
+                field.SetValue(ui, new TouchScreenVal { Area = new Rect(corner.x, corner.y, 120, 120), Texture = new Texture2D { name = field.Name } });
+            }
+        }
+        return ui;
     }
 
     // A prefab whose named children (or itself, when none are named) take one material.

@@ -114,6 +114,7 @@ public class ControlUICrane : ControlsUI
 
 	public override void OnGUI()
 	{
+		if (!_showControllers) return;
 		if(!isOnGround)
 		{
 			AccelerateButton.Draw();

@@ -136,6 +136,7 @@ public class ControlUIExcavator : ControlsUI
 
 	public override void OnGUI()
 	{
+		if (!_showControllers) return;
 			
 		// The inherited controls from base.OnGUI are drawn only in driving mode.
 		if (isOnGround)

@@ -45,9 +45,11 @@ public class GeneralEventSystem : Bigfoot.Singleton<GeneralEventSystem>
     private IEnumerator LoadWithConfig(string levelName, ISceneDTO dto)
     {
         Application.LoadLevel(levelName);
-        // The scene swaps at the end of the frame; the new one runs Start before this resumes.
-        yield return new WaitForEndOfFrame();
-        yield return null;
+        // The new scene runs Start in the frame after it loads, before this resumes.
+        while (Application.isLoadingLevel)
+        {
+            yield return null;
+        }
         LevelFinishedLoadingWithConfig(dto);
     }
 }

@@ -63,7 +63,7 @@ public class InventoryController : Singleton<InventoryController>
         foreach(var c in o.Costs)
         {
             if(c.Currency == currency)
-                purchaseCost = (int)(c.Cost * 100f);
+                purchaseCost = Mathf.RoundToInt(c.Cost * 100f);
         }
     }
 

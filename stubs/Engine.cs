@@ -27,8 +27,11 @@ namespace UnityEngine
         internal static readonly HashSet<KeyCode> _keysUp = new HashSet<KeyCode>();
         static int _suspend;
         internal static string _pendingScene;
+        internal static float _loadAt;
 
         public const float FrameTime = 0.02f;
+        // How long a scene takes to load once asked for.
+        public const float LoadTime = 0.1f;
         public static string SceneName { get; private set; }
         public static readonly List<Touch> Touches = new List<Touch>();
         public static Vector3 Acceleration;
@@ -104,10 +107,6 @@ namespace UnityEngine
 
         public static void Frame()
         {
-            if (_pendingScene != null)
-            {
-                Load(_pendingScene);
-            }
             Time.frameCount++;
             Time.unscaledDeltaTime = FrameTime;
             Time.unscaledTime += FrameTime;
@@ -156,7 +155,7 @@ namespace UnityEngine
             _toDestroy.Clear();
             _keysUp.Clear();
             Axes.Clear();
-            if (_pendingScene != null)
+            if (_pendingScene != null && Time.unscaledTime >= _loadAt)
             {
                 Load(_pendingScene);
             }

@@ -77,8 +77,14 @@ namespace UnityEngine
 
         public static void OpenURL(string url) { Debug.Log("Opening " + url); }
 
-        // Takes effect at the end of the frame.
-        public static void LoadLevel(string name) { Engine._pendingScene = name; }
+        // Takes effect at the end of the first frame after Engine.LoadTime has passed.
+        public static void LoadLevel(string name)
+        {
+            Engine._pendingScene = name;
+            Engine._loadAt = Time.unscaledTime + Engine.LoadTime;
+        }
+
+        public static bool isLoadingLevel { get { return Engine._pendingScene != null; } }
     }
 
     public static class PlayerPrefs

@@ -32,7 +32,10 @@ public abstract class GameTest : IDisposable
         Console.SetOut(_console);
         Assert.Empty(Engine.Errors);
         Engine.Reset();
-        Directory.Delete(_dir, true);
+        if (Directory.Exists(_dir))
+        {
+            Directory.Delete(_dir, true);
+        }
     }
 
     protected static void Run(params string[] commands)
@@ -64,7 +67,7 @@ public abstract class GameTest : IDisposable
     {
         var dto = new MissionDTO { SceneName = scene, Steps = steps, TimeToDoTheTask = 240, MinutesToCompletion = 5, CoinReward = 3, CashReward = 1200, Xp = 700 };
         GeneralEventSystem.Instance.LoadLevelWithConfig(scene, dto);
-        Engine.Run(0.1f);
+        Engine.Run(0.2f);
         return dto;
     }
 
