@@ -1,6 +1,5 @@
 // Stand-in for the NGUI UI kit: labels, sprites, grid, buttons, event delegates, tweens and helpers.
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 
 public class UILabel : MonoBehaviour
@@ -62,19 +61,9 @@ public class EventDelegate
 
     public void Execute()
     {
-        if (target == null)
+        if (target != null)
         {
-            return;
-        }
-        // Walks the base types too, since private methods are not inherited through reflection.
-        for (var type = target.GetType(); type != null; type = type.BaseType)
-        {
-            var method = type.GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, System.Type.EmptyTypes, null);
-            if (method != null)
-            {
-                method.Invoke(target, null);
-                return;
-            }
+            Engine.Call(target, methodName);
         }
     }
 
