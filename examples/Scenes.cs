@@ -176,7 +176,7 @@ public static class Scenes
         game.CraneBoxes[0].name = "CraneBox";
         game.DropObjectAreas = new[] { Areas("DropArea", ConstructionMaterialType.BOX, "Zone") };
         game.StreetsAreas = new[] { Areas("Road", ConstructionMaterialType.ROAD, null) };
-        game.FillAreas = new[] { Areas("Pit", ConstructionMaterialType.SAND, "Arrow0", "Arrow1") };
+        game.FillAreas = new[] { Areas("Pit", ConstructionMaterialType.SAND, "Arrow0") };
         game.Containers = new[] { Areas("Container", ConstructionMaterialType.DIRT, "Can") };
         var mountain = Obj("Mountain", Obj("DirtPile").transform);
         mountain.tag = "DIRT";

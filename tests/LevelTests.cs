@@ -11,8 +11,8 @@ public class LevelTests : GameTest
     public void BuildsTheSceneryOfEveryStep()
     {
         Play("Level2", Job(MissionType.LOADER, 2), Job(MissionType.STEAMROLLER, 3), Job(MissionType.MIXER, 4), Job(MissionType.EXCAVATOR, 3), Job(MissionType.CRANE, 1));
-        Assert.Equal(new[] { 2, 3, 2, 1, 21, 1 }, new[] { "Box", "Road", "Arrow\\d", "Mountain", "Streets\\d+", "CraneBox" }.Select(Count));
-        Assert.Equal(new[] { 2, 2, 2, 3, 1 }, new[] { "Zone", "Arrow0", "Arrow1", "Can", "Zone#2" }.Select(n => Find<ActionArea>(n).MaterialObjective));
+        Assert.Equal(new[] { 2, 3, 1, 1, 21, 1 }, new[] { "Box", "Road", "Arrow\\d", "Mountain", "Streets\\d+", "CraneBox" }.Select(Count));
+        Assert.Equal(new[] { 2, 4, 3, 1 }, new[] { "Zone", "Arrow0", "Can", "Zone#2" }.Select(n => Find<ActionArea>(n).MaterialObjective));
         Assert.Equal(4, new[] { "Box", "Pit", "DirtPile", "Container" }.Select(n => Commands.Find(n).transform.root.position).Distinct().Count());
         Assert.Equal(10, Count("Grass\\d+"));
         Assert.Equal(Commands.Find("Loader").transform, Find<FreeLookCam>("Cameras").Target);

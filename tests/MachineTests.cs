@@ -43,19 +43,23 @@ public class MachineTests : GameTest
         Assert.Equal("1/3", Text("Objective/Count"));
     }
 
-    // Mixer: the drum turns; start and stop pour the sand with their sounds; sand hits count.
+    // Mixer: the drum turns; start and stop pour the sand with their sounds; the step ends once the whole amount is poured.
     [Fact]
     public void MixerTurnsAndPoursSand()
     {
-        Play("Level1", Job(MissionType.MIXER, 800));
+        Play("Level1", Job(MissionType.MIXER, 10));
         Quaternion drum = Commands.Find("Drum").transform.localRotation;
         Run("wait 0.1", "hits Sand Arrow0 2");
         Assert.NotEqual(drum, Commands.Find("Drum").transform.localRotation);
         Run("hold ActivateMixer 0.1");
         Assert.Equal("CementPourStart", MasterAudio.LastCustomEvent);
-        Run("hits Sand Arrow0 3", "hits Sand Arrow1 2", "hold StopMixer 0.1", "hits Sand Arrow0 2");
+        Run("hits Sand Arrow0 5", "hold StopMixer 0.1", "hits Sand Arrow0 2");
         Assert.Equal("CementPourStop", MasterAudio.LastCustomEvent);
-        Assert.Equal("5/800", Text("Objective/Count"));
+        Assert.Equal("5/10", Text("Objective/Count"));
+        Assert.False(Find<LevelWon>("LevelWon").Container.activeSelf);
+        Run("hold ActivateMixer 0.1", "hits Sand Arrow0 5");
+        Assert.Equal("10/10", Text("Objective/Count"));
+        Assert.True(Find<LevelWon>("LevelWon").Container.activeSelf);
     }
 
     // Steamroller: the roller turns with the throttle; driving over a road tile counts one road.
