@@ -59,6 +59,17 @@ public static class Commands
             case "hold":
                 Hold(a.Length > 3 ? new Vector2(F(a[1]), F(a[2])) : Center(a[1]), F(a[a.Length - 1]));
                 return;
+            case "press":
+                Engine.Touches.Add(new Touch { position = a.Length > 2 ? new Vector2(F(a[1]), F(a[2])) : Center(a[1]), phase = TouchPhase.Stationary });
+                break;
+            case "lift":
+                for (int i = 0; i < Engine.Touches.Count; i++)
+                {
+                    Engine.Touches[i] = new Touch { position = Engine.Touches[i].position, phase = TouchPhase.Ended };
+                }
+                Engine.Frame();
+                Engine.Touches.Clear();
+                break;
             case "tilt":
                 Engine.Acceleration = new Vector3(F(a[1]), 0, 0);
                 break;
@@ -107,7 +118,7 @@ public static class Commands
             ?? throw new ArgumentException("no active object named " + name);
     }
 
-    // A finger held on a point for some seconds: it lands, stays, and lifts on the last frame.
+    // A finger held on a point for some seconds beside the pressed ones: it lands, stays, and lifts on the last frame.
     static void Hold(Vector2 point, float seconds)
     {
         int frames = Math.Max(1, (int)Math.Round(seconds / Engine.FrameTime));
@@ -116,7 +127,7 @@ public static class Commands
             TouchPhase phase = i == frames - 1 ? TouchPhase.Ended : i == 0 ? TouchPhase.Began : TouchPhase.Stationary;
             Engine.Touches.Add(new Touch { position = point, phase = phase });
             Engine.Frame();
-            Engine.Touches.Clear();
+            Engine.Touches.RemoveAt(Engine.Touches.Count - 1);
         }
         Engine.Frame();
     }

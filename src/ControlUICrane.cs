@@ -19,6 +19,9 @@ public class ControlUICrane : ControlsUI
 	{
 		if (Input.touchCount > 0)
 		{
+			// The pan follows this frame's touches only.
+			_freeCam.x = 0;
+			bool onPedal = false;
 			for( int i = 0; i < Input.touchCount; i ++)
 			{
 				Touch t = Input.GetTouch(i);
@@ -66,16 +69,19 @@ public class ControlUICrane : ControlsUI
 					if(AccelerateButton.OnTouchPress(t))
 					{
 						MovementEvents.Accelerate(1);
+						onPedal = true;
 					}
 					else if(BrakeButton.OnTouchPress(t))
 					{
 						MovementEvents.Accelerate(-1);
+						onPedal = true;
 					}
 					else 
 					{
-						// A touch on no button stops driving and pans the free camera toward the
-						// touched screen half.
-						MovementEvents.Accelerate(0);
+						// A touch on no button stops driving, unless another touch holds a pedal, and
+						// pans the free camera toward the touched screen half.
+						if(!onPedal)
+							MovementEvents.Accelerate(0);
 						
 						float xPos = t.position.x;
 						if(xPos > Screen.width / 2)

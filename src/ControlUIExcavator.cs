@@ -33,6 +33,9 @@ public class ControlUIExcavator : ControlsUI
     {
         if (Input.touchCount > 0)
         {
+            // The pan follows this frame's touches only.
+            _freeCam.x = 0f;
+            bool onPedal = false;
             for (int i = 0; i < Input.touchCount; ++i)
             {
                 var touch = Input.GetTouch(i);
@@ -89,17 +92,21 @@ public class ControlUIExcavator : ControlsUI
                     if (AccelerateButton.OnTouchPress(touch))
                     {
                         MovementEvents.Accelerate(1f);
+                        onPedal = true;
                     }
                     else if (BrakeButton.OnTouchPress(touch))
                     {
                         MovementEvents.Accelerate(-1f);
+                        onPedal = true;
                     }
                     else
                     { 
-                        // A touch that misses both pedals cuts the throttle and pans the camera
-                        // toward the side of the screen it falls on. With a width of 1080, x = 600
-                        // pans right (1). Screen.width / 2 is integer division.
-                        MovementEvents.Accelerate(0f);
+                        // A touch that misses both pedals cuts the throttle, unless another touch
+                        // holds a pedal, and pans the camera toward the side of the screen it falls
+                        // on. With a width of 1080, x = 600 pans right (1). Screen.width / 2 is
+                        // integer division.
+                        if (!onPedal)
+                            MovementEvents.Accelerate(0f);
                         float x = touch.position.x;
                         if (x > Screen.width / 2)
                             _freeCam.x = 1;

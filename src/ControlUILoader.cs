@@ -14,6 +14,9 @@ public class ControlUILoader : ControlsUI
     {
         if (Input.touchCount > 0)
         {
+            // The pan follows this frame's touches only.
+            _freeCam.x = 0f;
+            bool onPedal = false;
             for (int i = 0; i < Input.touchCount; ++i)
             {
                 var touch = Input.GetTouch(i);
@@ -22,10 +25,12 @@ public class ControlUILoader : ControlsUI
                 if (AccelerateButton.OnTouchPress(touch))
                 {
                     MovementEvents.Accelerate(1f);
+                    onPedal = true;
                 }
                 else if (BrakeButton.OnTouchPress(touch))
                 {
                     MovementEvents.Accelerate(-1f);
+                    onPedal = true;
                 }
                 else if(LiftUp.OnTouchPress(touch))
                 {
@@ -37,9 +42,10 @@ public class ControlUILoader : ControlsUI
                 }
                 else
                 {
-                    // A touch on no button cuts the throttle and pans the camera by screen half. x
-                    // > Screen.width / 2 pans right.
-                    MovementEvents.Accelerate(0f);
+                    // A touch on no button cuts the throttle, unless another touch holds a pedal, and
+                    // pans the camera by screen half. x > Screen.width / 2 pans right.
+                    if (!onPedal)
+                        MovementEvents.Accelerate(0f);
                     float x = touch.position.x;
                     if (x > Screen.width / 2)
                         _freeCam.x = 1;

@@ -178,9 +178,10 @@ public class GameController : Singleton<GameController>
                     GameObject pavimentArea = this.StreetsAreas[UnityEngine.Random.Range(0,this.StreetsAreas.Length)];
 
                     // Each unit of Amount paves one free street slot. Once the street slots run
-                    // out, no more tiles are placed.
+                    // out, no more tiles are placed and Amount drops to the tiles placed.
                     for(int i=0; i < step.Amount;i++)
-                        AddGameplayStreet(pavimentArea, true, true);
+                        if(AddGameplayStreet(pavimentArea, true, true) == null)
+                            step.Amount = i;
                 }
   
             }
@@ -230,7 +231,7 @@ public class GameController : Singleton<GameController>
                     if(_availableCraneBoxAreas.Count > 1)
                         area1 = AddCraneArea(dropObjectArea1, true);
                     else
-                        area1 = AddCraneArea(dropObjectArea1, true);
+                        area1 = AddGameplayArea(dropObjectArea1, true, false);
 
                     ActionArea action1 = area1.GetComponentInChildren<ActionArea>();
                     action1.MaterialObjective = step.Amount;
@@ -268,6 +269,8 @@ public class GameController : Singleton<GameController>
     private void TimerEnded()
     {
         LostPanel.SetActive(true);
+        // A lost level counts no more tasks, so it cannot be won afterwards.
+        GameEvents.OnTaskCompleted -= TaskCompleted;
         GameEvents.LevelLost();
     }
 

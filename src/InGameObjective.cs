@@ -51,7 +51,8 @@ public class InGameObjective : MonoBehaviour
 
     private void Subtask()
     {
-        _currentAmount++;
+        if (_currentAmount < _steps[_currentStep].Amount)
+            _currentAmount++;
         if (_currentAmount == _steps[_currentStep].Amount)
         {
             _currentStep++;

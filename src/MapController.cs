@@ -165,7 +165,7 @@ public class MapController : MonoBehaviour {
             // Level 4 gives 300 - 90 = 210.
             dto.TimeToDoTheTask = 300 - (30*medi);
             dto.Steps[j] = s;
-            if (a == 4) {
+            if (a == 2) {
                 hasSteamroller = true;
             }
         }
@@ -221,7 +221,7 @@ public class MapController : MonoBehaviour {
     /// missions exist.
     /// </summary>
     private IEnumerator SetUpWonMission(MissionDTO dto) {
-        while (_currentMissions.Count <= 0) {
+        while (_currentMissions == null || _currentMissions.Count <= 0) {
             yield return new WaitForEndOfFrame();
             Debug.Log("=============== WAITING FOR MISSIONS TO LOAD ===============");
         }

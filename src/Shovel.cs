@@ -51,7 +51,11 @@ public class Shovel : MonoBehaviour
 		if(IsValid(col.tag))
 		{
 			initialDeviation = transform.rotation.eulerAngles.z;
-			// Raw eulerAngles are never negative, so this clamp leaves only 0.
+			// Folded to a signed angle as on exit; a positive entry angle counts as 0.
+			if(initialDeviation > 180)
+			{
+				initialDeviation -= 360;
+			}
 			initialDeviation = Mathf.Clamp(initialDeviation, -180, 0);
 		}
 	}

@@ -74,6 +74,8 @@ public class LevelTests : GameTest
         Run("wait 0.2");
         Assert.Contains("HUD/Timer: \"00:00\"\n  HUD/Lost/LostMessage: \"Time is up!\"", Show());
         Assert.Empty(GUI.Drawn);
+        Run("enter Roller Road", "enter Roller Road#2");
+        Assert.False(Find<LevelWon>("LevelWon").Container.activeSelf);
         Run("tap PlayAgain", "wait 0.2");
         Assert.Equal(new[] { "04:00", "0/2" }, new[] { Text("Timer"), Text("Objective/Count") });
         Assert.Equal(1, Count("Steamroller"));
@@ -109,6 +111,28 @@ public class LevelTests : GameTest
         Play("Level2", done, Job(MissionType.CRANE, 3));
         Assert.Equal(new[] { 0, 1, 2 }, new[] { "Loader", "Crane", "Box" }.Select(Count));
         Assert.Contains("HUD/Objective [objective icon crane]\n  HUD/Objective/Count: \"0/3\"", Show());
+    }
+
+    // With fewer than two crane slots the crane's drop area goes on grass: for Level2's second crane step, whose boxes take
+    // the last crane slot, and in Level1, which has none.
+    [Fact]
+    public void CraneAreaFallsBackToGrass()
+    {
+        Play("Level2", Job(MissionType.CRANE, 1), Job(MissionType.CRANE, 1));
+        Assert.Equal(new[] { 50f, 50f }, new[] { "CraneBox", "CraneBox#2" }.Select(n => Commands.Find(n).transform.parent.position.z));
+        Play("Level1", Job(MissionType.CRANE, 1));
+        Run("enter CraneBox Zone");
+        Assert.True(Find<LevelWon>("LevelWon").Container.activeSelf);
+    }
+
+    // A steamroller step longer than the free street slots asks for the tiles placed.
+    [Fact]
+    public void SteamrollerStepShrinksToTheStreetSlots()
+    {
+        Play("Level2", Job(MissionType.STEAMROLLER, 30));
+        Assert.Equal("0/24", Text("Objective/Count"));
+        Run(Enumerable.Range(1, 24).Select(i => "enter Roller Road#" + i).ToArray());
+        Assert.True(Find<LevelWon>("LevelWon").Container.activeSelf);
     }
 
     // The steamroller needs every road tile; a tile ignores other materials and a second pass.

@@ -4,7 +4,7 @@ using Xunit;
 
 public class MachineTests : GameTest
 {
-    // Driving (all five): pedals, tilt, a touch on no control stops and pans, no touch stops.
+    // Driving (all five): pedals, tilt, a touch on no control stops and pans, no touch stops; a second finger pans without stopping, and lifting it ends the pan.
     [Theory]
     [InlineData("Level1", MissionType.LOADER, "Loader")]
     [InlineData("Level1", MissionType.MIXER, "Mixer")]
@@ -26,6 +26,9 @@ public class MachineTests : GameTest
         Assert.Equal(45f, Angles("Cameras").y, 1);
         Run("hold 600 300 0.5", "wait 1");
         Assert.Equal(0f, Angles("Cameras").y, 1);
+        Run("press AccelerateButton", "hold 1000 300 0.5", "wait 0.5", "lift");
+        Assert.Equal(5.3f, Vector3.Distance(before, At(machine)), 2);
+        Assert.Equal(45f, Angles("Cameras").y, 1);
     }
 
     // Loader: the lift moves up and down with the hydraulics sound; a box in the drop area counts.
@@ -75,17 +78,16 @@ public class MachineTests : GameTest
         Assert.Equal("1/3", Text("Objective/Count"));
     }
 
-    // Excavator: arm joints, a scoop by its angle, the mountain's step, pouring into the container; pause hides its controls.
+    // Excavator: arm joints, a scoop by the bucket's turn in the pile, the mountain's step, pouring into the container; pause hides its controls.
     [Fact]
     public void ExcavatorDigsAndPours()
     {
         Play("Level1", Job(MissionType.EXCAVATOR, 200));
-        Run("hold LockToGround 0.1", "hold RotateLeft 1", "hold LeanForward 1", "hold Expand 1", "hold ShovelDown 1");
+        Run("hold LockToGround 0.1", "hold RotateLeft 1", "hold LeanForward 1", "hold Expand 1", "enter Shovel Mountain", "hold ShovelDown 1", "exit Shovel Mountain");
         Assert.Equal(330f, Angles("Base").y, 1);
         Assert.Equal(330f, Angles("Arm1").z, 1);
         Assert.Equal(330f, Angles("Arm2").z, 1);
         Assert.Equal(30f, Angles("Shovel").z, 1);
-        Scoop();
         Assert.Equal(0.25f, At("Load").y, 2);
         Run("wait 1");
         Assert.InRange(At("Mountain").y, -0.5f, -0.45f);

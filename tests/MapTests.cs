@@ -127,6 +127,7 @@ public class MapTests : GameTest
     [Fact]
     public void StartersFirstThenContractsFromTheLevel()
     {
+        Engine.Reset(4);
         PlayerPrefs.SetInt("LastMissionNumber", 4);
         PlayerPrefs.SetInt("UL_CurrentLevel", 4);
         Load("Menu");
@@ -142,7 +143,7 @@ public class MapTests : GameTest
             Assert.InRange(dto.CoinReward, 1, 11);
             Assert.InRange(dto.CashReward, 1000, 2999);
             Assert.InRange(dto.Xp, 500, 1499);
-            Assert.True(dto.SceneName == "Level2" || dto.Steps.All(s => s.TypeVehicle != MissionType.CRANE));
+            Assert.True(dto.SceneName == "Level2" || dto.Steps.All(s => s.TypeVehicle != MissionType.STEAMROLLER));
         }
         Assert.Equal(7, PlayerPrefs.GetInt("LastMissionNumber"));
     }
