@@ -123,7 +123,7 @@ public class MapTests : GameTest
         Assert.DoesNotContain(Contracts(), b => b.Dto.LevelWon);
     }
 
-    // GenerateMission: the starters in order, then contracts made from the saved level.
+    // GenerateMission: the starters in order, then contracts made from the saved level; a road step sends one to Level2 (seed 4 draws one).
     [Fact]
     public void StartersFirstThenContractsFromTheLevel()
     {
