@@ -31,7 +31,7 @@ public class CraneController : CarUserControl
 		MovementEvents.OnTurnRight+= TurnRight;
 		MovementEvents.OnTurnLeft += TurnLeft;
         MovementEvents.OnLeanForward += LeanForward;
-        MovementEvents.OnLeanBackwards += LeaanBackwards;
+        MovementEvents.OnLeanBackwards += LeanBackwards;
 	}
 	
 	void OnDisable()
@@ -43,7 +43,7 @@ public class CraneController : CarUserControl
 		MovementEvents.OnTurnRight-= TurnRight;
 		MovementEvents.OnTurnLeft -= TurnLeft;
         MovementEvents.OnLeanForward -= LeanForward;
-        MovementEvents.OnLeanBackwards -= LeaanBackwards;
+        MovementEvents.OnLeanBackwards -= LeanBackwards;
 	}
 
     void LeanForward()
@@ -55,7 +55,7 @@ public class CraneController : CarUserControl
         Crane1.transform.localEulerAngles = newRot;
     }
 
-    void LeaanBackwards()
+    void LeanBackwards()
     {
         Vector3 rot = Crane1.transform.localEulerAngles;
         Vector3 newRot = new Vector3(rot.x, rot.y, rot.z += Time.deltaTime * RotationSpeed);

@@ -22,7 +22,7 @@ public class ExcavatorController : CarUserControl
 		MovementEvents.OnTurnLeft += TurnLeft;
 		MovementEvents.OnTurnRight+= TurnRight;
 		MovementEvents.OnLeanForward += LeanForward;
-		MovementEvents.OnLeanBackwards += LeaanBackwards;
+		MovementEvents.OnLeanBackwards += LeanBackwards;
         MovementEvents.OnExpandArm += LeanArmF;
         MovementEvents.OnContractArm += LeanArmB;
         MovementEvents.OnExpandArmAux += LeanArmFAux;
@@ -36,7 +36,7 @@ public class ExcavatorController : CarUserControl
 		MovementEvents.OnTurnLeft -= TurnLeft;
 		MovementEvents.OnTurnRight-= TurnRight;
 		MovementEvents.OnLeanForward -= LeanForward;
-		MovementEvents.OnLeanBackwards -= LeaanBackwards;
+		MovementEvents.OnLeanBackwards -= LeanBackwards;
         MovementEvents.OnExpandArm -= LeanArmF;
         MovementEvents.OnContractArm -= LeanArmB;
         MovementEvents.OnExpandArmAux -= LeanArmFAux;
@@ -60,7 +60,7 @@ public class ExcavatorController : CarUserControl
 
     void LeanArmB()
     {
-        // Contracting raises z and expanding lowers it, matching LeaanBackwards/LeanForward on
+        // Contracting raises z and expanding lowers it, matching LeanBackwards/LeanForward on
         // Arm1.
         Vector3 rot = Arm2.transform.localEulerAngles;
         Vector3 newRot = new Vector3(rot.x, rot.y, rot.z += Time.deltaTime * ArmSpeed);
@@ -81,7 +81,7 @@ public class ExcavatorController : CarUserControl
 		Arm1.transform.localEulerAngles = newRot;
 	}
 	
-	void LeaanBackwards()
+	void LeanBackwards()
 	{
 		Vector3 rot = Arm1.transform.localEulerAngles;
 		Vector3 newRot = new Vector3(rot.x, rot.y, rot.z += Time.deltaTime * ArmSpeed);
