@@ -248,9 +248,9 @@ public class MapController : MonoBehaviour {
         SaveLastMissions();
     }
 
-    IEnumerator SendPush( MissionDTO _dto ) {
+    IEnumerator SendPush( MissionDTO dto ) {
         yield return new WaitForEndOfFrame();
-        PushRequest.SendAfterMinutes = _dto.MinutesToCompletion;
+        PushRequest.SendAfterMinutes = dto.MinutesToCompletion;
         PushRequest.enabled = false;
         PushRequest.enabled = true;
     }
