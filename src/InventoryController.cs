@@ -98,8 +98,7 @@ public class InventoryController : Singleton<InventoryController>
 
             PlayerPrefs.SetInt("TotalCash", totalCashEarned);
         
-            string leaderboardId = string.Empty;
-            leaderboardId = "YOUR_LEADERBOARD_ID";
+            string leaderboardId = "YOUR_LEADERBOARD_ID";
 
             Social.ReportScore(totalCashEarned, leaderboardId, (bool result) => {});
         }

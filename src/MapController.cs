@@ -56,8 +56,7 @@ public class MapController : MonoBehaviour {
                 // StartingTime, it pays now. Otherwise the timer resumes with what is left, e.g.
                 // 30 minutes total, started 12 minutes ago, shows 18.
                 if (dto.LevelWon) {
-                    DateTime startingTime = DateTime.Now;
-                    startingTime = button.Dto.StartingTime;
+                    DateTime startingTime = button.Dto.StartingTime;
                     TimeSpan diff = (DateTime.Now - startingTime);
                     if (diff.TotalMinutes >= button.Dto.MinutesToCompletion) {
                         CompleteMission(dto);

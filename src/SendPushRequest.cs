@@ -19,8 +19,7 @@ public class SendPushRequest : MonoBehaviour
         string title = "This is your push notification title"; //Add Title Text View value you want to assign
         string message = "This is your push notification message"; //Add Message Text View value you want to assign
         bool isIOS = false;  
-        bool isAndroid = false;  
-        isAndroid = true;
+        bool isAndroid = true;
         
         string gamethrive_ID = PlayerPrefs.GetString("PlayerID");
         
