@@ -14,7 +14,7 @@ public class AMToogleMusic : ToogleEffect {
     private void Awake()
     {
         // The key is set in Awake so it is ready before Start calls ValueChanged.
-        PreferenceKey = Preferences.PREF_MUSIC_ON.ToString();        
+        PreferenceKey = Preferences.PREF_MUSIC_ON;        
     }
 
     public override void ValueChanged()

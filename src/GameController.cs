@@ -248,7 +248,7 @@ public class GameController : Singleton<GameController>
 
                     for(int i=0; i < step.Amount; i++)
                     {
-                        GameObject tempBox = (GameObject)Instantiate(box1);
+                        GameObject tempBox = Instantiate(box1);
                         tempBox.transform.parent = mainParent1.transform;
                         tempBox.transform.localPosition = Vector3.zero;
                         // Boxes are laid 1.7 apart along local Z and lifted to local Y 1. i=0
